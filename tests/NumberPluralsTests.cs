@@ -1,0 +1,67 @@
+using CLDRPlurals;
+
+public class NumberPluralsTests
+{
+    [Fact]
+    public void CardinalCaseCountsOneAndOther()
+    {
+        Assert.Equal(PluralCase.One, NumberPlurals.GetCardinalPluralCase("en", 1));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("en", 2));
+    }
+
+    [Fact]
+    public void OrdinalCaseNamesFirstSecondThird()
+    {
+        Assert.Equal(PluralCase.One, NumberPlurals.GetOrdinalPluralCase("en", 21));
+        Assert.Equal(PluralCase.Two, NumberPlurals.GetOrdinalPluralCase("en", 2));
+        Assert.Equal(PluralCase.Few, NumberPlurals.GetOrdinalPluralCase("en", 3));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetOrdinalPluralCase("en", 11));
+    }
+
+    [Theory]
+    [InlineData("lv", 11, PluralCase.Zero)]
+    [InlineData("lv", 21, PluralCase.One)]
+    [InlineData("lag", 0, PluralCase.Zero)]
+    [InlineData("lag", 0.5, PluralCase.One)]
+    public void ZeroIsTestedBeforeOne(string locale, double value, PluralCase expected)
+    {
+        Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase(locale, value));
+    }
+
+    [Theory]
+    [InlineData("en", 1.5, PluralCase.Other)]      // v is 1, so not One
+    [InlineData("he", 0.5, PluralCase.One)]        // i 0 with visible digits
+    [InlineData("da", 0.3, PluralCase.One)]        // f 3 is not zero
+    [InlineData("fil", 0.4, PluralCase.Other)]     // f ends in 4
+    [InlineData("lv", 1.21, PluralCase.One)]       // v 2, f 21
+    [InlineData("is", 0.00001, PluralCase.One)]    // written 1E-05: f 00001 is 1
+    [InlineData("cs", 1.5, PluralCase.Many)]
+    public void FractionDigitsChangeTheForm(string locale, double value, PluralCase expected)
+    {
+        Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase(locale, value));
+    }
+
+    [Theory]
+    [InlineData(1, PluralCase.One)]
+    [InlineData(22, PluralCase.Few)]
+    [InlineData(12, PluralCase.Many)]
+    [InlineData(25, PluralCase.Many)]
+    [InlineData(111, PluralCase.Many)]
+    [InlineData(101, PluralCase.One)]
+    public void ModuloBandsPickOneFewMany(double value, PluralCase expected)
+    {
+        Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase("ru", value));
+    }
+
+    [Fact]
+    public void LookupMatchesExactCodesOnly()
+    {
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("xx", 1));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase(null, 1));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("EN", 1));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetOrdinalPluralCase("xx", 1));
+        Assert.Equal(PluralCase.One, NumberPlurals.GetCardinalPluralCase("pt", 0));
+        Assert.Equal(PluralCase.Many, NumberPlurals.GetCardinalPluralCase("pt_PT", 0));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("pt-PT", 0));
+    }
+}
