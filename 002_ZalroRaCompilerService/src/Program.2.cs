@@ -13,6 +13,35 @@ namespace ZalroRa.CompilerService
         public string Message { get; set; } = "";
     }
 
+    class JsonRpcRequest
+    {
+        [JsonPropertyName("id")]
+        public int Id { get; set; }
+
+        [JsonPropertyName("method")]
+        public string Method { get; set; } = "";
+
+        [JsonPropertyName("params")]
+        public JsonElement? Params { get; set; }
+    }
+
+    /// <summary>
+    /// Carries either Result or Error; the one that is null is left out of the JSON.
+    /// </summary>
+    class JsonRpcResponse
+    {
+        [JsonPropertyName("id")]
+        public int Id { get; set; }
+
+        [JsonPropertyName("result")]
+        [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
+        public object? Result { get; set; }
+
+        [JsonPropertyName("error")]
+        [JsonIgnore(Condition = JsonIgnoreCondition.WhenWritingNull)]
+        public JsonRpcError? Error { get; set; }
+    }
+
 
     /// <summary>
     /// Files and Declarations are nullable because the JSON may omit them; handlers must treat null
@@ -35,6 +64,65 @@ namespace ZalroRa.CompilerService
         /// </summary>
         [JsonPropertyName("languageVersion")]
         public int? LanguageVersion { get; set; } = null;
+    }
+
+    class FileDto
+    {
+        [JsonPropertyName("uri")]
+        public string Uri { get; set; } = "";
+
+        [JsonPropertyName("content")]
+        public string Content { get; set; } = "";
+    }
+
+    /// <summary>
+    /// In a request it describes a function or command of the project (Name, Description,
+    /// IsCommand, Parameters, ReturnType); in a compile result, a variable (Name, Type,
+    /// Description, SourceUri, Range). Parameters stays null when the request gives none.
+    /// </summary>
+    class DeclarationDto
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; } = "";
+
+        [JsonPropertyName("type")]
+        public string Type { get; set; } = "";
+
+        [JsonPropertyName("description")]
+        public string? Description { get; set; }
+
+        [JsonPropertyName("isCommand")]
+        public bool IsCommand { get; set; }
+
+        [JsonPropertyName("parameters")]
+        public List<ParameterDto>? Parameters { get; set; }
+
+        [JsonPropertyName("returnType")]
+        public string? ReturnType { get; set; }
+
+        [JsonPropertyName("sourceUri")]
+        public string? SourceUri { get; set; }
+
+        [JsonPropertyName("range")]
+        public RangeInfo? Range { get; set; }
+    }
+
+    class ParameterDto
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; } = "";
+
+        [JsonPropertyName("type")]
+        public string? Type { get; set; }
+
+        [JsonPropertyName("subtype")]
+        public string? Subtype { get; set; }
+
+        [JsonPropertyName("isParamsArray")]
+        public bool IsParamsArray { get; set; }
+
+        [JsonPropertyName("isOptional")]
+        public bool IsOptional { get; set; }
     }
 
     class TagLinesRequest
@@ -84,6 +172,30 @@ namespace ZalroRa.CompilerService
         public string? FullReplacement { get; set; }
     }
 
+    class TagInsertionDto
+    {
+        [JsonPropertyName("line")]
+        public int Line { get; set; }
+
+        [JsonPropertyName("character")]
+        public int Character { get; set; }
+
+        [JsonPropertyName("text")]
+        public string Text { get; set; } = "";
+    }
+
+    class TagExceptionDto
+    {
+        [JsonPropertyName("uri")]
+        public string Uri { get; set; } = "";
+
+        [JsonPropertyName("message")]
+        public string Message { get; set; } = "";
+
+        [JsonPropertyName("line")]
+        public int Line { get; set; }
+    }
+
     class CompilationResultDto
     {
         [JsonPropertyName("diagnostics")]
@@ -107,6 +219,30 @@ namespace ZalroRa.CompilerService
 
         [JsonPropertyName("enumTypes")]
         public List<EnumTypeDto> EnumTypes { get; set; } = new();
+    }
+
+    /// <summary>
+    /// Severity follows the editor's numbering: 1 error, 2 warning, 3 information.
+    /// </summary>
+    class DiagnosticInfo
+    {
+        [JsonPropertyName("uri")]
+        public string Uri { get; set; } = "";
+
+        [JsonPropertyName("range")]
+        public RangeInfo Range { get; set; } = new RangeInfo();
+
+        [JsonPropertyName("severity")]
+        public int Severity { get; set; }
+
+        [JsonPropertyName("message")]
+        public string Message { get; set; } = "";
+
+        [JsonPropertyName("source")]
+        public string Source { get; set; } = "";
+
+        [JsonPropertyName("code")]
+        public string? Code { get; set; }
     }
 
     class RelatedInformationInfo
@@ -137,6 +273,18 @@ namespace ZalroRa.CompilerService
 
         [JsonPropertyName("end")]
         public PositionInfo End { get; set; } = new PositionInfo();
+    }
+
+    /// <summary>
+    /// Public because RangeInfo, which holds it, is public. Line and Character count from 0.
+    /// </summary>
+    public class PositionInfo
+    {
+        [JsonPropertyName("line")]
+        public int Line { get; set; }
+
+        [JsonPropertyName("character")]
+        public int Character { get; set; }
     }
 
     class MetadataEntryDto
@@ -221,6 +369,108 @@ namespace ZalroRa.CompilerService
 
         [JsonPropertyName("headers")]
         public List<NodeHeaderDto> Headers { get; set; } = new();
+    }
+
+    /// <summary>
+    /// Type is "jump" or "detour".
+    /// </summary>
+    class JumpInfo
+    {
+        [JsonPropertyName("destinationTitle")]
+        public string DestinationTitle { get; set; } = "";
+
+        [JsonPropertyName("type")]
+        public string Type { get; set; } = "";
+    }
+
+    class OptionInfoDto
+    {
+        [JsonPropertyName("text")]
+        public string Text { get; set; } = "";
+
+        [JsonPropertyName("lineNumber")]
+        public int LineNumber { get; set; }
+
+        [JsonPropertyName("groupId")]
+        public int GroupId { get; set; }
+    }
+
+    class NodeHeaderDto
+    {
+        [JsonPropertyName("key")]
+        public string Key { get; set; } = "";
+
+        [JsonPropertyName("value")]
+        public string Value { get; set; } = "";
+    }
+
+    /// <summary>
+    /// Data is the compiled program as base64 protobuf, empty when Errors is not.
+    /// </summary>
+    class PreviewCompilationResultDto
+    {
+        [JsonPropertyName("data")]
+        public string Data { get; set; } = "";
+
+        [JsonPropertyName("stringTable")]
+        public Dictionary<string, string> StringTable { get; set; } = new();
+
+        [JsonPropertyName("metadataTable")]
+        public Dictionary<string, MetadataEntryDto> MetadataTable { get; set; } = new();
+
+        [JsonPropertyName("errors")]
+        public List<string> Errors { get; set; } = new();
+
+        [JsonPropertyName("variableDeclarations")]
+        public List<VariableDeclarationDto> VariableDeclarations { get; set; } = new();
+
+        [JsonPropertyName("enumTypes")]
+        public List<EnumTypeDto> EnumTypes { get; set; } = new();
+    }
+
+    /// <summary>
+    /// A smart variable has no default value, so DefaultValue is null for it.
+    /// </summary>
+    class VariableDeclarationDto
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; } = "";
+
+        [JsonPropertyName("type")]
+        public string Type { get; set; } = "";
+
+        [JsonPropertyName("description")]
+        public string? Description { get; set; }
+
+        [JsonPropertyName("defaultValue")]
+        public object? DefaultValue { get; set; }
+
+        [JsonPropertyName("isSmartVariable")]
+        public bool IsSmartVariable { get; set; }
+    }
+
+    class EnumTypeDto
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; } = "";
+
+        [JsonPropertyName("rawType")]
+        public string RawType { get; set; } = "";
+
+        [JsonPropertyName("cases")]
+        public List<EnumCaseDto> Cases { get; set; } = new();
+    }
+
+    class EnumCaseDto
+    {
+        [JsonPropertyName("name")]
+        public string Name { get; set; } = "";
+
+        [JsonPropertyName("value")]
+        public object? Value { get; set; }
+
+        [JsonPropertyName("description")]
+        public string? Description { get; set; }
     }
 
 }
