@@ -296,6 +296,24 @@ public static class Compiler
         var functions = StandardLibrary.AllFunctions().Keys.Concat(job.Declarations.Select(declaration => declaration.Name)).ToHashSet();
         result.Declarations.AddRange(job.Declarations);
 
+        // Records what an expression calls and reads, once for each node.
+        void ScanExpression(FileParseResult file, NodeMetadata metadata, int number, string expression)
+        {
+            expression = StringPattern.Replace(expression, "");
+            foreach (Match variable in VariablePattern.Matches(expression))
+            {
+                if (AddNew(metadata.VariableReferences, variable.Value) && !variables.Contains(variable.Value))
+                    Report(file, number, Diagnostic.DiagnosticSeverity.Warning, "undeclared-variable", $"Variable {variable.Value} is used but not declared.");
+            }
+            foreach (Match call in CallPattern.Matches(expression))
+            {
+                var name = call.Groups[1].Value;
+                if (name is "and" or "or" or "not" or "xor") continue;
+                if (AddNew(metadata.FunctionCalls, name) && !functions.Contains(name))
+                    Error(file, number, "unknown-function", $"Function {name} is not declared.");
+            }
+        }
+
         foreach (var (file, node) in nodes)
         {
             if (node.Title == null)
@@ -345,24 +363,6 @@ public static class Compiler
                 var text = raw.Trim();
                 if (text.Length == 0 || text.StartsWith("//")) continue;
 
-                // Records what an expression calls and reads, once for each node.
-                void Scan(string expression)
-                {
-                    expression = StringPattern.Replace(expression, "");
-                    foreach (Match variable in VariablePattern.Matches(expression))
-                    {
-                        if (AddNew(metadata.VariableReferences, variable.Value) && !variables.Contains(variable.Value))
-                            Report(file, number, Diagnostic.DiagnosticSeverity.Warning, "undeclared-variable", $"Variable {variable.Value} is used but not declared.");
-                    }
-                    foreach (Match call in CallPattern.Matches(expression))
-                    {
-                        var name = call.Groups[1].Value;
-                        if (name is "and" or "or" or "not" or "xor") continue;
-                        if (AddNew(metadata.FunctionCalls, name) && !functions.Contains(name))
-                            Error(file, number, "unknown-function", $"Function {name} is not declared.");
-                    }
-                }
-
                 var indent = raw.Length - raw.TrimStart().Length;
                 var isOption = text.StartsWith("->");
                 // An option group stays open across deeper lines, and closes at a shallower line
@@ -392,7 +392,7 @@ public static class Compiler
                             steps.Add((type == JumpType.Jump ? Opcode.Jump : Opcode.Detour, rest));
                             break;
                         case "declare":
-                            Scan(VariablePattern.Replace(rest, "", 1));
+                            ScanExpression(file, metadata, number, VariablePattern.Replace(rest, "", 1));
                             break;
                         case "enum":
                         case "case":
@@ -407,12 +407,12 @@ public static class Compiler
                         case "endonce":
                         case "local":
                         case "return":
-                            Scan(rest);
+                            ScanExpression(file, metadata, number, rest);
                             break;
                         default:
                             AddNew(metadata.CommandCalls, word);
                             foreach (Match inline in InlinePattern.Matches(rest))
-                                Scan(inline.Groups[1].Value);
+                                ScanExpression(file, metadata, number, inline.Groups[1].Value);
                             steps.Add((Opcode.Command, inner));
                             break;
                     }
@@ -427,9 +427,9 @@ public static class Compiler
                 lineIndex++;
                 result.StringTable.TryAdd(key, new StringInfo { text = content, nodeName = title, isImplicitTag = lineTag == null });
                 foreach (Match inline in InlinePattern.Matches(content))
-                    Scan(inline.Groups[1].Value);
+                    ScanExpression(file, metadata, number, inline.Groups[1].Value);
                 if (condition != null)
-                    Scan(condition);
+                    ScanExpression(file, metadata, number, condition);
 
                 if (isOption)
                 {

@@ -151,14 +151,17 @@ public static class Utility
             foreach (var (number, raw) in node.Body)
             {
                 var text = raw.Trim();
-                if (text.Length == 0 || text.StartsWith("//") || text.StartsWith("<<") || text.Contains("#line:")) continue;
+                if (text.Length == 0 || text.StartsWith("//") || text.StartsWith("<<")) continue;
+                // A line tag is read as the compiler reads it: among the hashtags at the line's end.
+                var (lineText, hashtags, _) = SplitLine(text.StartsWith("->") ? text[2..] : text);
+                if (hashtags.Any(hashtag => hashtag.StartsWith("line:"))) continue;
                 if (IsOpen(text))
                 {
                     exceptions.Add(new LineTagException($"line {number + 1} can't be tagged: a << or {{ on it is left open", number));
                     continue;
                 }
 
-                var id = generator.GenerateTag(node.Title ?? "", SplitLine(text.StartsWith("->") ? text[2..] : text).Text);
+                var id = generator.GenerateTag(node.Title ?? "", lineText);
                 var tag = "line:" + id;
                 for (int n = 2; existingTags.Contains(tag) || newTags.Contains(tag); n++)
                     tag = $"line:{id}_{n}";
