@@ -53,6 +53,39 @@ public class NumberPluralsTests
         Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase("ru", value));
     }
 
+    [Theory]
+    [InlineData("fil", 2.4, false, PluralCase.Other)]
+    [InlineData("fil", 2, false, PluralCase.One)]
+    [InlineData("br", 13, false, PluralCase.Other)]
+    [InlineData("br", 9, false, PluralCase.Few)]
+    [InlineData("gv", 20.5, false, PluralCase.Many)]
+    [InlineData("gv", 20, false, PluralCase.Few)]
+    [InlineData("sv", 11, true, PluralCase.Other)]
+    [InlineData("sv", 22, true, PluralCase.One)]
+    [InlineData("be", 12, true, PluralCase.Other)]
+    [InlineData("be", 22, true, PluralCase.Few)]
+    [InlineData("mk", 17, true, PluralCase.Other)]
+    [InlineData("mk", 8, true, PluralCase.Many)]
+    public void ValueListsJoinedWithAndHoldTogether(string locale, double value, bool ordinal, PluralCase expected)
+    {
+        Assert.Equal(expected, ordinal ? NumberPlurals.GetOrdinalPluralCase(locale, value) : NumberPlurals.GetCardinalPluralCase(locale, value));
+    }
+
+    [Theory]
+    [InlineData("fr", 2, PluralCase.Other)]
+    [InlineData("fr", 1000000, PluralCase.Many)]
+    [InlineData("fr", 1000000.5, PluralCase.Other)]
+    [InlineData("pt", 2000000, PluralCase.Many)]
+    [InlineData("pt", 5, PluralCase.Other)]
+    [InlineData("pt_PT", 0, PluralCase.Other)]
+    [InlineData("it", 3000000, PluralCase.Many)]
+    [InlineData("es", 0, PluralCase.Other)]
+    [InlineData("es", 1000000, PluralCase.Many)]
+    public void ManyIsOnlyWholeMillions(string locale, double value, PluralCase expected)
+    {
+        Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase(locale, value));
+    }
+
     [Fact]
     public void LookupMatchesExactCodesOnly()
     {
@@ -61,7 +94,7 @@ public class NumberPluralsTests
         Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("EN", 1));
         Assert.Equal(PluralCase.Other, NumberPlurals.GetOrdinalPluralCase("xx", 1));
         Assert.Equal(PluralCase.One, NumberPlurals.GetCardinalPluralCase("pt", 0));
-        Assert.Equal(PluralCase.Many, NumberPlurals.GetCardinalPluralCase("pt_PT", 0));
-        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("pt-PT", 0));
+        Assert.Equal(PluralCase.One, NumberPlurals.GetCardinalPluralCase("pt_PT", 1));
+        Assert.Equal(PluralCase.Other, NumberPlurals.GetCardinalPluralCase("pt-PT", 1));
     }
 }

@@ -135,16 +135,16 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// &amp;&amp; binds tighter than ||, so the i == 2 and i == 3 tests apply whatever the
-        /// fraction digits are. Integers not ending in 4, 6 or 9 give One. For example, 5 is One
-        /// and 14 is Other.
+        /// Integer parts 1, 2 and 3 with no fraction digits give One, and so do integers not ending
+        /// in 4, 6 or 9 and fractions whose digits don't end in 4, 6 or 9. For example, 5 is One,
+        /// and 14 and 2.4 are Other.
         /// </summary>
         static PluralCase GetCardinalPluralCase_11(double number)
         {
             int i = NumberHelpers.IntegerValue(number);
             int v = NumberHelpers.VisibleFractionalDigits(number, true);
             int f = NumberHelpers.FractionalValue(number);
-            if (v == 0 && i == 1 || i == 2 || i == 3 || v == 0 && i % 10 != 4 && i % 10 != 6 && i % 10 != 9 || v != 0 && f % 10 != 4 && f % 10 != 6 && f % 10 != 9)
+            if (v == 0 && (i == 1 || i == 2 || i == 3) || v == 0 && i % 10 != 4 && i % 10 != 6 && i % 10 != 9 || v != 0 && f % 10 != 4 && f % 10 != 6 && f % 10 != 9)
             return PluralCase.One;
             return PluralCase.Other;
         
@@ -262,27 +262,33 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// No Other branch exists. Any integer part other than 0 or 1, including 2 and 1000000,
-        /// gives Many.
+        /// Integer parts 0 and 1 give One. Many is a nonzero whole multiple of 1000000 with no
+        /// fraction digits, so 1000000 is Many, and 2 and 1000000.5 are Other.
         /// </summary>
         static PluralCase GetCardinalPluralCase_20(double number)
         {
             int i = NumberHelpers.IntegerValue(number);
+            int v = NumberHelpers.VisibleFractionalDigits(number, true);
             if (i == 0 || i == 1)
             return PluralCase.One;
+            if (i != 0 && i % 1000000 == 0 && v == 0)
             return PluralCase.Many;
+            return PluralCase.Other;
         
         }
         /// <summary>
-        /// Same split as rule 20, written as a range. Integer parts 0 and 1 give One, and
-        /// everything else gives Many.
+        /// Same split as rule 20, written as a range. Integer parts 0 and 1 give One, and Many is
+        /// the same as in rule 20.
         /// </summary>
         static PluralCase GetCardinalPluralCase_21(double number)
         {
             int i = NumberHelpers.IntegerValue(number);
+            int v = NumberHelpers.VisibleFractionalDigits(number, true);
             if (i >= 0 && i <= 1)
             return PluralCase.One;
+            if (i != 0 && i % 1000000 == 0 && v == 0)
             return PluralCase.Many;
+            return PluralCase.Other;
         
         }
         static PluralCase GetCardinalPluralCase_22(double number)
@@ -291,14 +297,20 @@ namespace CLDRPlurals
             int v = NumberHelpers.VisibleFractionalDigits(number, true);
             if (i == 1 && v == 0)
             return PluralCase.One;
+            if (i != 0 && i % 1000000 == 0 && v == 0)
             return PluralCase.Many;
+            return PluralCase.Other;
         
         }
         static PluralCase GetCardinalPluralCase_23(double number)
         {
+            int i = NumberHelpers.IntegerValue(number);
+            int v = NumberHelpers.VisibleFractionalDigits(number, true);
             if (NumberHelpers.AbsoluteValue(number) == 1)
             return PluralCase.One;
+            if (i != 0 && i % 1000000 == 0 && v == 0)
             return PluralCase.Many;
+            return PluralCase.Other;
         
         }
         /// <summary>
@@ -440,7 +452,7 @@ namespace CLDRPlurals
             return PluralCase.One;
             if (n % 10 == 2 && n % 100 != 12 && n % 100 != 72 && n % 100 != 92)
             return PluralCase.Two;
-            if (n % 10 >= 3 && n % 10 <= 4 || n % 10 == 9 && (n % 100 < 10 || n % 100 > 19) && (n % 100 < 70 || n % 100 > 79) && (n % 100 < 90 || n % 100 > 99))
+            if ((n % 10 >= 3 && n % 10 <= 4 || n % 10 == 9) && (n % 100 < 10 || n % 100 > 19) && (n % 100 < 70 || n % 100 > 79) && (n % 100 < 90 || n % 100 > 99))
             return PluralCase.Few;
             if (n != 0 && n % 1e+06 == 0)
             return PluralCase.Many;
@@ -480,9 +492,8 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// &amp;&amp; binds tighter than ||, so only i % 100 == 0 needs v == 0. The 20, 40, 60 and
-        /// 80 endings give Few even with fraction digits. Many is left for other values with
-        /// fraction digits.
+        /// Few needs no fraction digits and an integer part ending in 00, 20, 40, 60 or 80, so 20
+        /// is Few and 20.5 is Many. Many is left for every value with fraction digits.
         /// </summary>
         static PluralCase GetCardinalPluralCase_35(double number)
         {
@@ -492,7 +503,7 @@ namespace CLDRPlurals
             return PluralCase.One;
             if (v == 0 && i % 10 == 2)
             return PluralCase.Two;
-            if (v == 0 && i % 100 == 0 || i % 100 == 20 || i % 100 == 40 || i % 100 == 60 || i % 100 == 80)
+            if (v == 0 && (i % 100 == 0 || i % 100 == 20 || i % 100 == 40 || i % 100 == 60 || i % 100 == 80))
             return PluralCase.Few;
             if (v != 0)
             return PluralCase.Many;
@@ -569,13 +580,13 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// Positions ending in 1 or 2 give One, for example 1, 2, 21 and 22. 12 is excluded by the
-        /// n % 100 guard.
+        /// Positions ending in 1 or 2 give One, for example 1, 2, 21 and 22. 11 and 12 are excluded
+        /// by the n % 100 guard.
         /// </summary>
         static PluralCase GetOrdinalPluralCase_40(double number)
         {
             double n = NumberHelpers.AbsoluteValue(number);
-            if (n % 10 == 1 || n % 10 == 2 && n % 100 != 11 && n % 100 != 12)
+            if ((n % 10 == 1 || n % 10 == 2) && n % 100 != 11 && n % 100 != 12)
             return PluralCase.One;
             return PluralCase.Other;
         
@@ -604,12 +615,12 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// Ending in 2 or 3 gives Few, for example 2, 3 and 22. The guard excludes 13.
+        /// Ending in 2 or 3 gives Few, for example 2, 3 and 22. The guard excludes 12 and 13.
         /// </summary>
         static PluralCase GetOrdinalPluralCase_44(double number)
         {
             double n = NumberHelpers.AbsoluteValue(number);
-            if (n % 10 == 2 || n % 10 == 3 && n % 100 != 12 && n % 100 != 13)
+            if ((n % 10 == 2 || n % 10 == 3) && n % 100 != 12 && n % 100 != 13)
             return PluralCase.Few;
             return PluralCase.Other;
         
@@ -756,9 +767,8 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// Works on the integer part, so 21.7 is treated as 21 and gives One. 7 and 27 give Many,
-        /// and 17 is excluded from Many only through its 7 ending test… rule order means 17 gives
-        /// Many, and 18 gives Other.
+        /// Works on the integer part, so 21.7 is treated as 21 and gives One. 7, 8 and 27 give
+        /// Many, and 17 and 18 give Other.
         /// </summary>
         static PluralCase GetOrdinalPluralCase_57(double number)
         {
@@ -767,7 +777,7 @@ namespace CLDRPlurals
             return PluralCase.One;
             if (i % 10 == 2 && i % 100 != 12)
             return PluralCase.Two;
-            if (i % 10 == 7 || i % 10 == 8 && i % 100 != 17 && i % 100 != 18)
+            if ((i % 10 == 7 || i % 10 == 8) && i % 100 != 17 && i % 100 != 18)
             return PluralCase.Many;
             return PluralCase.Other;
         
