@@ -48,6 +48,7 @@ public class NumberPluralsTests
     [InlineData(25, PluralCase.Many)]
     [InlineData(111, PluralCase.Many)]
     [InlineData(101, PluralCase.One)]
+    [InlineData(3000000001, PluralCase.One)]   // past the range of an int
     public void ModuloBandsPickOneFewMany(double value, PluralCase expected)
     {
         Assert.Equal(expected, NumberPlurals.GetCardinalPluralCase("ru", value));
@@ -75,6 +76,7 @@ public class NumberPluralsTests
     [InlineData("fr", 2, PluralCase.Other)]
     [InlineData("fr", 1000000, PluralCase.Many)]
     [InlineData("fr", 1000000.5, PluralCase.Other)]
+    [InlineData("fr", 3000000000, PluralCase.Many)]
     [InlineData("pt", 2000000, PluralCase.Many)]
     [InlineData("pt", 5, PluralCase.Other)]
     [InlineData("pt_PT", 0, PluralCase.Other)]

@@ -16,9 +16,14 @@ namespace CLDRPlurals
             return Math.Abs(number);
         }
 
+        /// <summary>
+        /// The integer part. Past the range of an int only its last nine digits are kept, above
+        /// 1000000000, so the rules' tests of small values and of the last digits still hold.
+        /// </summary>
         public static int IntegerValue(double number)
         {
-            return (int)Math.Truncate(Math.Abs(number));
+            double integer = Math.Truncate(Math.Abs(number));
+            return (int)(integer > int.MaxValue ? 1000000000 + integer % 1000000000 : integer);
         }
 
         /// <summary>

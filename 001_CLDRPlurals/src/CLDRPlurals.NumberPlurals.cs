@@ -532,8 +532,8 @@ namespace CLDRPlurals
         
         }
         /// <summary>
-        /// Exact 0, 1 and 2 are handled before the modulo bands, so 102 falls into Few (102 % 100 =
-        /// 2 is not in 3–10, so it is Other) while 103 is Few and 111 is Many.
+        /// Exact 0, 1 and 2 are handled before the modulo bands, so 102 is Other (102 % 100 = 2 is
+        /// not in 3–10) while 103 is Few and 111 is Many.
         /// </summary>
         static PluralCase GetCardinalPluralCase_37(double number)
         {
