@@ -13,7 +13,8 @@ public class CompilerServiceTests
 
     static object File(string name, string content) => new { uri = $"file:///project/{name}", content };
 
-    static readonly object[] Project = { File("start.zr", StartScript), File("left.zr", LeftScript) };
+    // left.zr starts with a UTF-8 BOM, as files saved by some editors do.
+    static readonly object[] Project = { File("start.zr", StartScript), File("left.zr", "\uFEFF" + LeftScript) };
 
     static (List<JsonElement> Responses, string Log) Run(params object[] requests)
     {

@@ -522,6 +522,10 @@ class Program
 
     Console.Error.WriteLine($"compiling {request.Files.Count} files...");
 
+    // Strip UTF-8 BOM from client file contents.
+    foreach (var f in request.Files)
+      f.Content = StripBom(f.Content);
+
     // Build compilation job with source files. Cached parse trees are reused
     // when the content is unchanged; otherwise the raw source is passed in.
     var inputs = new List<ISourceInput>();
@@ -784,6 +788,10 @@ class Program
       throw new Exception("invalid compile request");
 
     Console.Error.WriteLine($"compiling {request.Files.Count} files for preview...");
+
+    // Strip UTF-8 BOM from client file contents.
+    foreach (var f in request.Files)
+      f.Content = StripBom(f.Content);
 
     // Build compilation job with source files (with parse tree caching)
     var inputs = new List<ISourceInput>();
