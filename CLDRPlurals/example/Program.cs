@@ -3,7 +3,7 @@ using System.Globalization;
 using CLDRPlurals;
 
 // Prints the counting and ordering plural form of each number for one locale:
-// dotnet run --project 001_CLDRPlurals/example -- en 1 2 3.5
+// dotnet run --project CLDRPlurals/example -- en 1 2 3.5
 if (args.Length < 2)
 {
     Console.Error.WriteLine("usage: CLDRPlurals.Example <locale> <number> [number ...]");
