@@ -454,7 +454,7 @@ namespace CLDRPlurals
             return PluralCase.Two;
             if ((n % 10 >= 3 && n % 10 <= 4 || n % 10 == 9) && (n % 100 < 10 || n % 100 > 19) && (n % 100 < 70 || n % 100 > 79) && (n % 100 < 90 || n % 100 > 99))
             return PluralCase.Few;
-            if (n != 0 && n % 1e+06 == 0)
+            if (n != 0 && n % 1000000 == 0)
             return PluralCase.Many;
             return PluralCase.Other;
         
@@ -522,7 +522,7 @@ namespace CLDRPlurals
             return PluralCase.Zero;
             if (n == 1)
             return PluralCase.One;
-            if (n % 100 == 2 || n % 100 == 22 || n % 100 == 42 || n % 100 == 62 || n % 100 == 82 || n % 1000 == 0 && n % 100000 >= 1000 && n % 100000 <= 20000 || n % 100000 == 40000 || n % 100000 == 60000 || n % 100000 == 80000 || n != 0 && n % 1e+06 == 100000)
+            if (n % 100 == 2 || n % 100 == 22 || n % 100 == 42 || n % 100 == 62 || n % 100 == 82 || n % 1000 == 0 && n % 100000 >= 1000 && n % 100000 <= 20000 || n % 100000 == 40000 || n % 100000 == 60000 || n % 100000 == 80000 || n != 0 && n % 1000000 == 100000)
             return PluralCase.Two;
             if (n % 100 == 3 || n % 100 == 23 || n % 100 == 43 || n % 100 == 63 || n % 100 == 83)
             return PluralCase.Few;
