@@ -872,9 +872,9 @@ class Program
     using var programStream = new System.IO.MemoryStream();
     // Flush is required before ToArray. Without it, bytes still buffered in the CodedOutputStream
     // would be missing from the program.
-    using var outputConverter = new Google.Protobuf.CodedOutputStream(programStream);
-    result.Program.WriteTo(outputConverter);
-    outputConverter.Flush();
+    using var codedOutput = new Google.Protobuf.CodedOutputStream(programStream);
+    result.Program.WriteTo(codedOutput);
+    codedOutput.Flush();
     var programBytes = programStream.ToArray();
     var base64 = Convert.ToBase64String(programBytes);
 
